@@ -156,6 +156,15 @@ public class UiButton : UiItem
             return;
         }
 
+        // A rotated button turns about its pivot as UiItem.OnGUI does, so it draws where it is
+        // hit-tested.
+        Matrix4x4 matrixBackup = GUI.matrix;
+        if (mRoataAngle != 0)
+        {
+            UpdateRotationMtx();
+            GUI.matrix = GUI.matrix * mRotMatrix;
+        }
+
         GUI.skin = mSkin;
         GUI.contentColor = mBlendColor;
         GUI.backgroundColor = mBlendColor;
@@ -242,5 +251,6 @@ public class UiButton : UiItem
         GUI.enabled = true;
 
         this.RenderChildren();
+        GUI.matrix = matrixBackup;
     }
 }

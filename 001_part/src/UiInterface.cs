@@ -87,7 +87,7 @@ public enum SlideType {None, SlideIn, SlideOut}
  * For other behavioral properties, please read the tutorial document.
  */ 
  
-public class UiInterface : MonoBehaviour 
+public partial class UiInterface : MonoBehaviour 
 {
     /// A list of UiItemInfos to create items automatically in Inspector
 	public UiItemInfo[]		_ItemInfo;
@@ -1280,10 +1280,23 @@ public class UiInterface : MonoBehaviour
 	    // anywhere in the tree is processed once from here.
 	    if (mClickedItem != null)
 	        ProcessClicked(mClickedItem);	
+	    else if (Input.GetMouseButton(0) && mMouseOverItem != null)
+	        ProcessMouseDown(mMouseOverItem);
 	       
         // Tooltips are processed even when invisible, so a hover that ends because the interface
         // is hidden still produces a hover exit.
         ProcessToolTip();
+
+        // Enter and exit fire only when the hovered item changes, so they run once per hover and
+        // not every frame.
+        if (mMouseOverItem != mMousePrevOverItem)
+        {
+            if (mMousePrevOverItem != null)
+                ProcessHoverExit(mMousePrevOverItem);
+            if (mMouseOverItem != null)
+                ProcessHoverEnter(mMouseOverItem);
+            mMousePrevOverItem = mMouseOverItem;
+        }
 
 		if (mCursor != null)
 		    mCursor.SetPosition(Input.mousePosition.x * _ScreenHorRes / Screen.width, (Screen.height - Input.mousePosition.y) * _ScreenVerRes / Screen.height);
@@ -1461,188 +1474,6 @@ public class UiInterface : MonoBehaviour
  
 	public virtual void ProcessChanged(UiItem item) { }
 
-/**
- * @brief
- * Called function if mouse cursor exits an UiItem
- *
- * If mouse hover-exited an ui item, this function is invoked. It restores the cursor
- * that was saved when the item was entered. For exact hovering reaction,
- * this method must be overriden.
- *
- * @returns nothing (void)
- * @param item  Hover-exiting UiItem-derived instance (UiItem)
- */
- 
-    public virtual void ProcessHoverExit(UiItem item)
-    {
-        // Restores the cursor only once per enter, since the name is cleared afterward.
-        if (mOldCursorName.Length > 0)
-        {
-            UiCursorManager.RestoreCursor(mOldCursorName);
-            mOldCursorName = "";
-        }   
-    }
-
-/**
- * @brief
- * Called function if mouse cursor enters an UiItem 
- *
- * If mouse hover-entered an ui item, this function is invoked. For exact 
- * hovering reaction, this method must be overriden.
- *
- * If possible, _RollOverCursor is set on this method as a default reaction.
- *
- * @returns nothing (void)
- * @param item  Hover-entered UiItem-derived instance (UiItem)
- */
- 
-    public virtual void ProcessHoverEnter(UiItem item)
-    {
-        // The previous cursor name is kept so ProcessHoverExit can restore it; an empty name means
-        // there is nothing to restore.
-        if (item.mRollOverCursorName.Length > 0)
-            mOldCursorName = UiCursorManager.SaveAndSetCursor(item.mRollOverCursorName, true);
-    }
-
-/**
- * @brief
- * Virtual method to process mouse event on UiItems
- *
- * This method is invoked when a mouse event occured on an UiItem (the UiItem is marked
- * as clicked). It plays the click sound (the item's own, or the interface's _ClickSound),
- * opens a popup whose open item was clicked, selects a menu whose tab button was clicked,
- * and otherwise passes the click on to all visible and enabled menus.
- *
- * UiMenu class's ProcessClicked is the extended version of this method, which contains 
- * additional overrides including menu-tab clicking. So if you reorganize or
- * shrink sub-branches in your own ProcessClicked code, override UiMenu method or this by yourself to re-organize the other in UiMenu.cs as well.
- *
- * (see UiItem.UiClickEvent,  UiMenu class's ProcessClick, UiButtonManager.cs and Ui*.cs files)
- *
- * @returns  nothing (void)
- * @param item  Clicked (or, checked) UiItem (UiItem).
- */
- 
-	public virtual void ProcessClicked(UiItem item) 
-	{
-        // An item's own click sound takes priority over the interface-wide _ClickSound.
-        if (item.mClickSound != null)
-        {
-            // Camera.current is only set while a camera renders or during OnGUI; see the class
-            // notes about the cameras differing.
-            AudioSource.PlayClipAtPoint(item.mClickSound, Camera.current.transform.position);
-        }
-        else if (_ClickSound)
-        {
-            AudioSource.PlayClipAtPoint(_ClickSound, Camera.current.transform.position);
-        }
-        
-        // Popup openers are checked first; the interface disables itself while a popup is open,
-        // and the return stops the click from also reaching menus.
-        foreach (UiPopup p in mPopups)
-        {
-            if (p.mOpenItem == item)
-            {
-                Disable();
-                p.Show(true);
-                return;
-            }
-        }
-        
-        foreach (UiMenu m in mMenus)
-        {
-            // A tab button switches menus and ends processing; other clicks go to every visible,
-            // enabled menu in list order.
-            if (m.mTabBtn == item)
-            {
-                SelectMenu(m);
-                return;
-            }
-            else if (m._Visible && !m._Disabled)    // Only visible or active menus can reach here
-            {
-                m.ProcessClicked(item);
-            }
-        }
-	}
-
-/**
- * @brief
- * Virtual method to process any UiItem's mouse-hover and hover-exit reaction
- *
- * This method handles all mouse-hover and hover-exit event of UiItems in this interface.
- * After processing all UiItem's hover reaction, the values used in hover reaction are reset.
- *
- * For example, if mouse gets in a UiButton, this method invokes ProcessHoverEnter function
- * at once and sets UiItem values <B>to</B> prepare tooltip or tooltip sound playing, until mouse-over exit.
- *
- * Note that, ProcessHoverExit and ProcessHoverEnter virtual methods are called in this method <B>once per hover event.</B>
- * When the hovered item changes, ProcessHoverExit is called for the previous item and
- * ProcessHoverEnter for the new one.
- *
- * To override hover behavior, extend UiInterface and override ProcessHoverEnter and ProcessHoverExit methods.
- *
- * @returns  nothing (void)
- */
- 
-    public virtual void ProcessToolTip()
-    {
-        // The text timer stops at exactly 0, and DrawToolTip shows the tooltip only at that value;
-        // -1 means nothing is hovered.
-        if (mToolTipTextTimer > 0.0f)
-        {
-            mToolTipTextTimer -= Time.deltaTime;
-            if (mToolTipTextTimer < 0.0f)
-                mToolTipTextTimer = 0.0f;
-        }
-        if (mToolTipSndTimer > 0.0f)
-        {
-            mToolTipSndTimer -=  Time.deltaTime;
-            // The sound plays once when the timer drops below 0 and is then parked at -1 so it
-            // does not repeat; with nothing hovered it just stays negative.
-            if (mToolTipSndTimer < 0.0f)
-            {
-                if (mMouseOverItem != null)
-                {
-                    if (mMouseOverItem.mTipSound != null)
-                    {
-                        // The hover sound is played at the stored camera, while click sounds use
-                        // Camera.current.
-                        AudioSource.PlayClipAtPoint(mMouseOverItem.mTipSound, mCamera.transform.position);
-                    }
-                    mToolTipSndTimer = -1.0f;
-                }
-            }
-        }
-
-        // Enter and exit fire only when the hovered item changes, so they run once per hover and
-        // not every frame.
-        if (mMouseOverItem != mMousePrevOverItem)
-        {
-            if (mMousePrevOverItem != null)
-            {
-                ProcessHoverExit(mMousePrevOverItem);
-            }
-            if (mMouseOverItem != null)
-            {
-                ProcessHoverEnter(mMouseOverItem);
-            }
-        
-            mMousePrevOverItem = mMouseOverItem;
-            if (mMouseOverItem != null)
-            {
-                // Both delays restart whenever the hovered item changes, even when it moves
-                // straight from one item to another.
-                mToolTipTextTimer = _ToolTipTextDelay;
-                mToolTipSndTimer = _ToolTipSndDelay;
-            }
-            else
-            {
-                mToolTipTextTimer = -1.0f;
-                mToolTipSndTimer = -1.0f;
-            }
-        }        
-    }
-    
 /**
  * @brief
  * Draw tooltip text near by the cursor position

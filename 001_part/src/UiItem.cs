@@ -54,7 +54,7 @@ public partial class UiItem
     protected float mColorDuration;
 
     protected List<UiItem> mItems;
-    private UiItemComparer mItemComparer;
+    private UiItemComparer mItemComparer = new UiItemComparer();
 
     protected int mNumItems;
     protected UiItem mParentItem;
@@ -99,6 +99,32 @@ public partial class UiItem
             mHeight = 100f;
         }
 
+        UpdateRect();
+    }
+
+    /// <summary>
+    /// Base constructor: sets what every item reads before anything else sets it (unit scale,
+    /// visible, white blend, empty names and tooltip), then the position.
+    /// </summary>
+    public UiItem(UiInterface u3dinterface, float px, float py, int priority)
+    {
+        mInterface = u3dinterface;
+        mPriority = priority;
+        mItems = new List<UiItem>();
+        mScale = new Vector2(1f, 1f);
+        mVisible = true;
+        mBlendColor = Color.white;
+        mControlName = "";
+        mToolTip = "";
+        mRollOverCursorName = "";
+        SetPosition(px, py);
+    }
+
+    public UiItem(UiInterface u3dinterface, Rect irect, int priority)
+        : this(u3dinterface, irect.x, irect.y, priority)
+    {
+        mWidth = irect.width;
+        mHeight = irect.height;
         UpdateRect();
     }
 
@@ -224,58 +250,6 @@ public partial class UiItem
     }
 
     /// <summary>
-    /// Order matters: scale is applied before the centre flag is read, so UpdateRect at the end
-    /// re-centres using the final size. A zero x scale in the data means "keep the current scale".
-    /// </summary>
-    public void SetData(UiItemInfo uidata)
-    {
-        SetName(uidata._Name);
-        if (uidata._Scale.x != 0)
-        {
-            if (uidata._ScaleInPixels)
-            {
-                SetScaleInPixels(uidata._Scale.x, uidata._Scale.y);
-            }
-            else
-            {
-                SetScale(uidata._Scale.x, uidata._Scale.y);
-            }
-        }
-        if (uidata._Disabled)
-        {
-            Disable();
-        }
-        else
-        {
-            Enable();
-        }
-        SetVisibility(!uidata._Invisible);
-        SetToolTip(uidata._ToolTip._Text, uidata._ToolTip._Skin, uidata._ToolTip._OffsetX, uidata._ToolTip._OffsetY, uidata._ToolTip._Sound);
-        mClickSound = uidata._ClickSound;
-        mNotInteractive = uidata._NotInteractive;
-        mCenterReg = uidata._CenterReg;
-        if (mCenterReg)
-        {
-            UpdateRect();
-        }
-
-
-        // Children are built through the factory and may be null for GroupEnd entries;
-        // AddChildItem then reads a priority from that null.
-        if (uidata._ChildItems != null)
-        {
-            foreach (UiItemInfoC idC in uidata._ChildItems)
-            {
-                UiItem item = CreateItem(idC, mInterface);
-                AddChildItem(item);
-            }
-        }
-        mCursorAttachOffset = uidata._AttachCursorOffset;
-
-        mRollOverCursorName = uidata._RollOverCursorName;
-    }
-
-    /// <summary>
     /// Walks the list by enumeration and returns null when idx is past the end.
     /// </summary>
     public static UiItem GetItemAt(List<UiItem> items, int idx)
@@ -290,44 +264,6 @@ public partial class UiItem
             n++;
         }
         return null;
-    }
-
-    /// <summary>
-    /// Picks a priority for a slot in a list kept sorted highest first. Front: 10 above the first
-    /// (100 for an empty list). End: 10 below the last. Otherwise the midpoint of the item at idx
-    /// and the one after, e.g. 50 and 40 give 45; equal neighbours give that same value.
-    /// </summary>
-    public static int FindNewPriority(List<UiItem> items, int idx)
-    {
-        if (idx == 0)
-        {
-            if (items.Count > 0)
-            {
-                return GetItemAt(items, 0).mPriority + 10;
-            }
-            else
-            {
-                return 100;
-            }
-        }
-        // With an empty list and idx above zero this asks for index -1, gets null and throws.
-        if (idx >= items.Count)
-        {
-            return GetItemAt(items, items.Count - 1).mPriority - 10;
-        }
-        int prior = GetItemAt(items, idx).mPriority;
-        // Reads idx + 1, so idx must be at most Count - 2 here; the last index falls through to a
-        // null item.
-        int priorn = GetItemAt(items, idx + 1).mPriority;
-        if (prior == priorn)
-        {
-            return prior;
-        }
-        else
-        {
-            return (prior + priorn) / 2;
-
-        }
     }
 
     public int GetNumChildren()
@@ -815,69 +751,6 @@ public partial class UiItem
         }
     }
 
-    public virtual void OnGUI()
-    {
-        if (!mVisible)
-        {
-            return;
-        }
-
-        // Clears any skin a previous item left so the plain style below is not overridden.
-        GUI.skin = null;
-        if (mTexture != null)
-        {
-            GUI.contentColor = mBlendColor;
-            GUI.backgroundColor = mBlendColor;
-            bool enabled = !mDisabled && !mInterface._Disabled;
-            bool interactive = !mNotInteractive && !mInterface._NotInteractive;
-            // GUI.enabled is touched only for interactive items; a non-interactive one draws at
-            // the current enabled state.
-            if (interactive)
-            {
-                GUI.enabled = enabled;
-            }
-
-            Rect r;
-            if (mClip)
-            {
-                GUI.BeginGroup(mRect);
-                r = mOuterRect;
-            }
-            else
-            {
-                r = mRect;
-            }
-            // A cursor-following item is drawn as a bare texture so it cannot catch clicks meant
-            // for what lies under it, unless mForceButton asks for a button.
-            if (mAttachToCursor && !mForceButton)
-            {
-                GUI.DrawTexture(r, mTexture);
-            }
-            else
-            {
-                // The same texture in every state makes a button that looks the same idle, hovered
-                // and pressed.
-                GUIStyle style = new GUIStyle();
-                style.normal.background = (Texture2D) mTexture;
-                style.active.background = (Texture2D) mTexture;
-                style.hover.background = (Texture2D) mTexture;
-                GUI.Button(r, "", style);
-            }
-            if (mClip)
-            {
-                GUI.EndGroup();
-            }
-
-            // Global GUI state is reset so the next item starts clean.
-            GUI.enabled = true;
-            GUI.contentColor = Color.white;
-            GUI.backgroundColor = Color.white;
-
-            // Children draw only when this item has a texture.
-            this.RenderChildren();
-        }
-    }
-
     public void UpdateToolTipPos()
     {
         mToolTipPos.x = mRect.x + mTipOff.x;
@@ -893,32 +766,6 @@ public partial class UiItem
         {
             mToolTipPos.x = mInterface._ScreenHorRes - mToolTipWdith;
         }
-    }
-
-    /// <summary>
-    /// Reports hover and left-button release to the interface; returns true while the pointer is
-    /// inside the rect.
-    /// </summary>
-    public virtual bool CheckMouseState()
-    {
-        if (mDisabled || mNotInteractive || !mVisible || mInterface._Disabled || mInterface._NotInteractive)
-        {
-            return false;
-        }
-        Vector2 pos;
-        pos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-        pos = mInterface.ScreenToGUIPoint(pos);
-        if (mRect.Contains(pos))
-        {
-            UpdateToolTipPos();
-            mInterface.SetMouseOverItem(this);
-            if (Input.GetMouseButtonUp(0))
-            {
-                mInterface.SetClickedItem(this);
-            }
-            return true;
-        }
-        return false;
     }
 
     public void UpdateRectPos()
