@@ -10,6 +10,15 @@ public class UiCursor
 
 	public Color 			_BlendColor;
 	
+	// rx, ry are the cursor's width and height, sx, sy its position.
+	public UiCursor(Texture2D tex, float rx, float ry, float sx, float sy)
+	{
+		mTexture = tex;
+		mRect = new Rect(sx, sy, rx, ry);
+		mPos = new Vector2(sx, sy);
+		_BlendColor = Color.white;
+	}
+
 	public void SetPosition(float mx, float my) { mPos.x = mx;  mPos.y = my; }
 	
 	public string GetName() { return mTexture.name; }

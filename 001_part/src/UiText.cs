@@ -15,6 +15,31 @@ public partial class UiText : UiButton
     }
 
     /// <summary>
+    /// Sized by the text rect and drawn with the skin's shared Button style (a new style without a
+    /// skin), whose normal text colour is the resting colour.
+    /// </summary>
+    public UiText(UiInterface u3dinterface, GUISkin iskin, string text, float px, float py, Rect textRect, int priority)
+        : base(u3dinterface, iskin, px, py, priority)
+    {
+        mText = text;
+        mTextRect = textRect;
+        mWidth = textRect.width;
+        mHeight = textRect.height;
+        UpdateRect();
+        if (mSkin != null)
+        {
+            mButtonStyle = mSkin.GetStyle("Button");
+        }
+        else
+        {
+            mButtonStyle = new GUIStyle();
+        }
+        mOldNormalColor = mButtonStyle.normal.textColor;
+        mTextColor = mOldNormalColor;
+        SetPosition(px, py);
+    }
+
+    /// <summary>
     /// The text rect's offset sits on top of the item position, so the label draws shifted from
     /// where the item is placed.
     /// </summary>
