@@ -1279,7 +1279,10 @@ public partial class UiInterface : MonoBehaviour
 	    // Clicks are handled after every item, menu and popup has updated, so one click found
 	    // anywhere in the tree is processed once from here.
 	    if (mClickedItem != null)
+	    {
+	        mClickedItem.ProcessClicked();
 	        ProcessClicked(mClickedItem);	
+	    }
 	    else if (Input.GetMouseButton(0) && mMouseOverItem != null)
 	        ProcessMouseDown(mMouseOverItem);
 	       
@@ -1493,9 +1496,8 @@ public partial class UiInterface : MonoBehaviour
             if (mToolTipTextTimer == 0.0f)
             {
                 GUI.skin = mMouseOverItem.mToolTipSkin;
-                // Both width and height come from mToolTipWdith.
                 Rect rc = new Rect(mMouseOverItem.mToolTipPos.x, mMouseOverItem.mToolTipPos.y, 
-                    mMouseOverItem.mToolTipWdith, mMouseOverItem.mToolTipWdith);
+                    mMouseOverItem.mToolTipWdith, mMouseOverItem.mToolTipHeight);
                 GUI.Label(rc, mMouseOverItem.mToolTip);
             }    
         }    

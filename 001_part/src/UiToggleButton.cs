@@ -62,6 +62,7 @@ public class UiToggleButton: UiButton
     public override void ProcessClicked()
     {
         SetStateUp(!mIsUp);
+        mInterface.ProcessChanged(this);
     }
 
     /// <summary>
