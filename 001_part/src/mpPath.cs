@@ -124,6 +124,8 @@ public class mpPath
 		List<PathFinderNode> path = null; 
 	
 		path =GetPath(start,end);				
+		// GetPath lists the cells end first; the points run from start to end.
+		path.Reverse();
 		
 		path = SmoothPath(path); 
 		
@@ -389,7 +391,7 @@ public class mpPath
 			{
 				// Must run first: it fills mNode1/mNode2, which RemoveUnneededNodes reads.
 				float iterators  = GetDistanceBetweenNodes(pathNodes[i],pathNodes[index]);
-				bContinue = RemoveUnneededNodes((int) iterators);	
+				bContinue = RemoveUnneededNodes((int) (iterators / mCrawlDistance));	
 				if (bContinue)
 				{
 					pathNodes.RemoveAt(index-1);	
@@ -416,7 +418,7 @@ public class mpPath
 		else 
 		{
 			slope = (mNode1.y-mNode2.y)/ (mNode1.x-mNode2.x);	
-			if (slope > 1)
+			if (slope > 1 || slope < -1)
 			{
 				b_vertical= true; 	
 			}		
