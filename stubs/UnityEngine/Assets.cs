@@ -149,7 +149,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         static Camera mMain;
-        static Camera mCurrent;
 
         public Camera()
         {
@@ -159,9 +158,9 @@ namespace UnityEngine
             }
         }
 
-        // The first camera made unless the host sets another (stand-in only setters).
+        // The first camera made unless the host sets another (stand-in only setter).
         public static Camera main { get { return mMain; } set { mMain = value; } }
-        public static Camera current { get { return mCurrent != null ? mCurrent : mMain; } set { mCurrent = value; } }
+        public static Camera current { get { return mMain; } }
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -185,7 +184,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public Vector3 point;
         public float distance;
     }
 
@@ -221,7 +219,6 @@ namespace UnityEngine
                     found = true;
                     hitInfo.transform = go.transform;
                     hitInfo.distance = t;
-                    hitInfo.point = ray.origin + ray.direction * t;
                 }
             }
             return found;

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Return, R }
+    public enum KeyCode { R }
 
-    public enum WrapMode { Default = 0, Once = 1 }
+    public enum WrapMode { Once = 1 }
 
     // The setters are for the host (stand-in only), which advances time each frame.
     public static class Time

@@ -74,7 +74,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public bool activeSelf { get { return mActive; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         // Assets (Resources.Load) are not in the scene.
@@ -188,10 +187,7 @@ namespace UnityEngine
         internal Component Copy() { return (Component)MemberwiseClone(); }
 
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
         public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
     }
 
     public class Behaviour : Component
