@@ -40,6 +40,15 @@ public class MenuPopupTests
             Host.Info(UiItemInfo.Type.Button, "next", 200, 0, Host.Tex("next")));
     }
 
+    // The menu selected through its tab.
+    static UiMenu Selected(RecInterface ui, int count, bool pageFlip)
+    {
+        UiMenu menu = Menu(ui, count, pageFlip);
+        Host.Start(ui, menu);
+        Host.Click(50, 20, ui);
+        return menu;
+    }
+
     [Fact]
     public void Menu_TabSelectsItScrollButtonsMoveItAndAClickSelectsAnItem()
     {
@@ -82,9 +91,7 @@ public class MenuPopupTests
     public void Scroll_MovesByACellUntilTheLastItemsShow()
     {
         RecInterface ui = Parent();
-        UiMenu menu = Menu(ui, 5, false);
-        Host.Start(ui, menu);
-        Host.Click(50, 20, ui);
+        UiMenu menu = Selected(ui, 5, false);
         Host.Frame(0, 300, false, ui);
         Assert.True(ui.FindItem("prev").IsDisabled());
 
@@ -105,9 +112,7 @@ public class MenuPopupTests
     public void Scroll_WithPageFlipMovesByAPage()
     {
         RecInterface ui = Parent();
-        UiMenu menu = Menu(ui, 5, true);
-        Host.Start(ui, menu);
-        Host.Click(50, 20, ui);
+        UiMenu menu = Selected(ui, 5, true);
 
         Host.Click(250, 20, ui);
         Assert.Equal("i2", menu.GetTopItem().GetName());
@@ -122,9 +127,7 @@ public class MenuPopupTests
     public void ScrollButtons_HideWhenEveryItemFits()
     {
         RecInterface ui = Parent();
-        UiMenu menu = Menu(ui, 2, false);
-        Host.Start(ui, menu);
-        Host.Click(50, 20, ui);
+        Selected(ui, 2, false);
         Host.Frame(0, 300, false, ui);
 
         Assert.Null(Host.Draw("prev"));
