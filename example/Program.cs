@@ -63,6 +63,24 @@ public class ExamplePopup : UiPopup
         Console.WriteLine("popup " + (t ? "shown" : "hidden"));
     }
 
+    public override void ProcessChanged(UiItem item)
+    {
+        Console.WriteLine("popup changed " + item.GetName());
+        base.ProcessChanged(item);
+    }
+
+    public override void ProcessHoverEnter(UiItem item)
+    {
+        Console.WriteLine("popup hover enter " + item.GetName());
+        base.ProcessHoverEnter(item);
+    }
+
+    public override void ProcessHoverExit(UiItem item)
+    {
+        Console.WriteLine("popup hover exit " + item.GetName());
+        base.ProcessHoverExit(item);
+    }
+
     public override void ProcessClicked(UiItem item)
     {
         Console.WriteLine("popup clicked " + item.GetName());
