@@ -322,7 +322,7 @@ public static class Program
                     if (mpPath.Initialize(a[0]))
                     {
                         Vector3[] points = mpPath.FindPath(new Vector3(float.Parse(a[1]), 0, float.Parse(a[2])), new Vector3(float.Parse(a[3]), 0, float.Parse(a[4])));
-                        Console.WriteLine("path " + string.Join(" ", Array.ConvertAll(points, p => "(" + p.x + "," + p.z + ")")));
+                        Console.WriteLine(points == null ? "no path found" : "path " + string.Join(" ", Array.ConvertAll(points, p => "(" + p.x + "," + p.z + ")")));
                     }
                     break;
                 default:

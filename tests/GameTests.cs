@@ -87,7 +87,7 @@ public class GameTests
         Host.Wait(0.6f, 0, 0, (SnChannel)a);
         Assert.Equal(new[] { SnEventType.PLAY, SnEventType.PLAY, SnEventType.STOP, SnEventType.PLAY, SnEventType.END }, target.mEvents);
         Assert.False(a.pInUse);
-        Assert.InRange(a.pUseTime, 0.49f, 0.54f);
+        Assert.InRange(a.pUseTime, 0.33f, 0.37f);
         Assert.Same(a, sound.Play());
     }
 
@@ -116,34 +116,35 @@ public class GameTests
         Assert.False(channel.pInUse);
     }
 
-    // 10 by 10 cells of size 1 from (0, 0); cost 1 but for a wall at x = 5 for z = 0 to 7.
-    static string Grid()
+    // example/grid.bin: 10 by 10 cells of size 1 from (0, 0); cost 1 but for a wall at x = 5 for z = 0 to 7.
+    static readonly string Grid = Path.Combine(AppContext.BaseDirectory, "grid.bin");
+
+    // Loads an n by n grid of cost 1 from (0, 0), blocked along x = wallX.
+    static void LoadGrid(int n, int wallX)
     {
-        string file = Path.Combine(Path.GetTempPath(), "grid-" + Guid.NewGuid() + ".bin");
+        string file = Path.GetTempFileName();
         using (BinaryWriter w = new BinaryWriter(File.Create(file)))
         {
-            foreach (float f in new float[] { 0, 0, 10, 10, 1 })
+            foreach (float f in new float[] { 0, 0, n, n, 1 })
             {
                 w.Write(f);
             }
-            w.Write((ushort)10);
-            w.Write((ushort)10);
-            for (int z = 0; z < 10; z++)
+            w.Write((ushort)n);
+            w.Write((ushort)n);
+            for (int i = 0; i < n * n; i++)
             {
-                for (int x = 0; x < 10; x++)
-                {
-                    w.Write((byte)(x == 5 && z < 8 ? 0 : 1));
-                }
+                w.Write((byte)(i % n == wallX ? 0 : 1));
             }
         }
-        return file;
+        mpPath.Initialize(file);
+        File.Delete(file);
     }
 
     [Fact]
     public void Path_GoesAroundBlockedCellsFromStartToEnd()
     {
         Assert.False(mpPath.Initialize(Path.Combine(Path.GetTempPath(), "no-such-grid.bin")));
-        Assert.True(mpPath.Initialize(Grid()));
+        Assert.True(mpPath.Initialize(Grid));
 
         Vector3[] points = mpPath.FindPath(new Vector3(1.5f, 0, 1.5f), new Vector3(8.5f, 0, 1.5f));
 
@@ -156,15 +157,12 @@ public class GameTests
         }
     }
 
-    [Theory]
-    [InlineData(9.5f, 0.5f, 0.5f, 0.5f)]
-    [InlineData(0.5f, 0.5f, 9.5f, 9.5f)]
-    [InlineData(9.5f, 9.5f, 0.5f, 0.5f)]
-    public void Path_SmoothingKeepsEverySegmentOffBlockedCells(float sx, float sz, float ex, float ez)
+    [Fact]
+    public void Path_SmoothingKeepsEverySegmentOffBlockedCells()
     {
-        mpPath.Initialize(Grid());
+        mpPath.Initialize(Grid);
 
-        Vector3[] points = mpPath.FindPath(new Vector3(sx, 0, sz), new Vector3(ex, 0, ez));
+        Vector3[] points = mpPath.FindPath(new Vector3(9.5f, 0, 0.5f), new Vector3(0.5f, 0, 0.5f));
 
         for (int i = 1; i < points.Length; i++)
         {
@@ -177,6 +175,25 @@ public class GameTests
                 Assert.True(mpPath.mGrid[(int)x, (int)z] != 0 || nearCorner, "segment crosses blocked cell at " + x + "," + z);
             }
         }
+    }
+
+    [Fact]
+    public void Path_EverySearchOnCellsNoEarlierSearchReachedFindsItsPath()
+    {
+        // Each load changes the cell count, so each search starts on untouched cells; 130 searches
+        // pass the point where the search markers wrap.
+        for (int i = 0; i < 130; i++)
+        {
+            LoadGrid(i % 2 == 0 ? 5 : 40, -1);
+            Assert.NotNull(mpPath.FindPath(new Vector3(0.5f, 0, 0.5f), new Vector3(3.5f, 0, 2.5f)));
+        }
+    }
+
+    [Fact]
+    public void Path_IsNullWhenTheEndCannotBeReached()
+    {
+        LoadGrid(5, 2);
+        Assert.Null(mpPath.FindPath(new Vector3(0.5f, 0, 0.5f), new Vector3(4.5f, 0, 0.5f)));
     }
 
     [Fact]

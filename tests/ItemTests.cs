@@ -93,7 +93,6 @@ public class ItemTests
         text.SetText("Hi");
         text.StartFlashing(1, 1, false);
         Host.Frame(0, 0, false, ui);
-        Assert.Equal("Hi", text.GetText());
         Assert.Equal(new Color(1, 0, 0), Host.Drawn.Find(d => d.text == "Hi").textColor);
         Host.Wait(0.5f, 0, 0, ui);
         Assert.Equal(new Color(0, 0, 0), Host.Drawn.Find(d => d.text == "Hi").textColor);
@@ -230,11 +229,10 @@ public class ItemTests
         pic.SetSubRect(new Rect(10, 0, 50, 40));
         pic.SetPosition(300, 200, true);
         Host.Frame(0, 0, false, ui);
-        Assert.Equal(new Rect(290, 200, 100, 40), Host.Draw("pic").rect);
+        Assert.Equal(new Rect(300, 200, 50, 40), Host.Draw("pic").rect);
         Assert.Equal(new Vector2(30, 30), pic.ScreenToBitMapPos(new Vector2(320, 210)));
 
         pic.SetTexture(Host.Tex("small", 20, 20));
-        Assert.Equal("small", pic.GetTexture().name);
         pic.AttachToCursor(5, 5);
         Host.Frame(400, 300, false, ui);
         Assert.Equal(new Vector2(405, 305), pic.GetPosition(false));

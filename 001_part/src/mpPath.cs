@@ -124,6 +124,8 @@ public class mpPath
 		List<PathFinderNode> path = null; 
 	
 		path =GetPath(start,end);				
+		if (path == null)
+			return null;
 		// GetPath lists the cells end first; the points run from start to end.
 		path.Reverse();
 		
@@ -172,7 +174,13 @@ public class mpPath
 		mStopped=false; 
 		mCloseNodeCounter=0;
 		// New marker values for each search make the Status left from earlier searches count as
-		// neither open nor closed, so mCalcGrid never needs clearing.
+		// neither open nor closed; before the markers wrap, mCalcGrid is cleared and they restart.
+		if (mCloseNodeValue >= 254)
+		{
+			System.Array.Clear(mCalcGrid, 0, mCalcGrid.Length);
+			mOpenNodeValue=1;
+			mCloseNodeValue=2;
+		}
 		mOpenNodeValue+=2;
 		mCloseNodeValue+=2;
 		mOpen.Clear(); 

@@ -79,7 +79,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Plays nothing aloud: a clip plays from Play for its length in Time.time, unless it loops.
+    /// Plays nothing aloud: a clip plays from Play for its length over |pitch| in Time.time, unless
+    /// it loops.
     /// </summary>
     public class AudioSource : Behaviour
     {
@@ -99,7 +100,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return mPlaying && clip != null && (loop || Time.time - mStart < clip.length); }
+            get { return mPlaying && clip != null && (loop || Time.time - mStart < clip.length / System.Math.Abs(pitch)); }
         }
 
         public void Play()
@@ -191,7 +192,8 @@ namespace UnityEngine
     {
         /// <summary>
         /// The nearest active GameObject on a layer in the mask whose sphere (centred on its
-        /// position, radius half its largest scale) the ray meets within maxDistance.
+        /// position, radius half its largest scale) the ray meets within maxDistance; a sphere
+        /// that holds the ray's origin is not hit.
         /// </summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -208,12 +210,12 @@ namespace UnityEngine
                 Vector3 oc = go.transform.position - ray.origin;
                 float along = Vector3.Dot(oc, ray.direction);
                 float miss2 = Vector3.Dot(oc, oc) - along * along;
-                if (miss2 > r * r)
+                if (miss2 > r * r || Vector3.Dot(oc, oc) <= r * r)
                 {
                     continue;
                 }
                 float half = (float)System.Math.Sqrt(r * r - miss2);
-                float t = along - half >= 0 ? along - half : along + half;
+                float t = along - half;
                 if (t >= 0 && t <= maxDistance && (!found || t < hitInfo.distance))
                 {
                     found = true;

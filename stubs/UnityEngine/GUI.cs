@@ -20,11 +20,13 @@ namespace UnityEngine
 
     /// <summary>
     /// Immediate-mode GUI that draws nothing: each call is recorded in draws, the screen the host
-    /// reads and clears each frame. Buttons answer a left-button release over them.
+    /// reads and clears each frame, clipped to the open groups. Buttons answer a left-button release
+    /// over their visible part.
     /// </summary>
     public static class GUI
     {
         static List<Vector2> mGroups = new List<Vector2>();
+        static List<Rect> mClips = new List<Rect>();
 
         public static List<GUIDraw> draws = new List<GUIDraw>();
 
@@ -37,10 +39,16 @@ namespace UnityEngine
 
         public static void BeginGroup(Rect position)
         {
-            mGroups.Add(GroupOrigin() + new Vector2(position.x, position.y));
+            Vector2 o = GroupOrigin() + new Vector2(position.x, position.y);
+            mClips.Add(Clip(new Rect(o.x, o.y, position.width, position.height)));
+            mGroups.Add(o);
         }
 
-        public static void EndGroup() { mGroups.RemoveAt(mGroups.Count - 1); }
+        public static void EndGroup()
+        {
+            mGroups.RemoveAt(mGroups.Count - 1);
+            mClips.RemoveAt(mClips.Count - 1);
+        }
 
         public static void SetNextControlName(string name) { }
 
@@ -52,8 +60,9 @@ namespace UnityEngine
         {
             Record("Button", position, text, null, style);
             Vector2 mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-            mouse = (Vector2)matrix.inverse.MultiplyPoint3x4(mouse) - GroupOrigin();
-            return enabled && Input.GetMouseButtonUp(0) && position.Contains(mouse);
+            mouse = matrix.inverse.MultiplyPoint3x4(mouse);
+            Vector2 o = GroupOrigin();
+            return enabled && Input.GetMouseButtonUp(0) && Clip(new Rect(position.x + o.x, position.y + o.y, position.width, position.height)).Contains(mouse);
         }
 
         public static void Label(Rect position, string text) { Record("Label", position, text, null, null); }
@@ -82,6 +91,18 @@ namespace UnityEngine
 
         static Vector2 GroupOrigin() { return mGroups.Count > 0 ? mGroups[mGroups.Count - 1] : Vector2.zero; }
 
+        // The part of r, offset by the open groups, that the innermost group shows.
+        static Rect Clip(Rect r)
+        {
+            if (mClips.Count == 0)
+            {
+                return r;
+            }
+            Rect c = mClips[mClips.Count - 1];
+            float x0 = System.Math.Max(r.xMin, c.xMin), y0 = System.Math.Max(r.yMin, c.yMin);
+            return new Rect(x0, y0, System.Math.Max(0, System.Math.Min(r.xMax, c.xMax) - x0), System.Math.Max(0, System.Math.Min(r.yMax, c.yMax) - y0));
+        }
+
         static void Record(string kind, Rect position, string text, Texture image, GUIStyle style)
         {
             if (style == null && skin != null && image == null)
@@ -89,10 +110,11 @@ namespace UnityEngine
                 style = skin.GetStyle(kind);
             }
             Vector2 o = GroupOrigin();
-            Vector3 a = matrix.MultiplyPoint3x4(new Vector3(position.xMin + o.x, position.yMin + o.y));
-            Vector3 b = matrix.MultiplyPoint3x4(new Vector3(position.xMax + o.x, position.yMin + o.y));
-            Vector3 c = matrix.MultiplyPoint3x4(new Vector3(position.xMin + o.x, position.yMax + o.y));
-            Vector3 d = matrix.MultiplyPoint3x4(new Vector3(position.xMax + o.x, position.yMax + o.y));
+            Rect v = Clip(new Rect(position.x + o.x, position.y + o.y, position.width, position.height));
+            Vector3 a = matrix.MultiplyPoint3x4(new Vector3(v.xMin, v.yMin));
+            Vector3 b = matrix.MultiplyPoint3x4(new Vector3(v.xMax, v.yMin));
+            Vector3 c = matrix.MultiplyPoint3x4(new Vector3(v.xMin, v.yMax));
+            Vector3 d = matrix.MultiplyPoint3x4(new Vector3(v.xMax, v.yMax));
             float x0 = System.Math.Min(System.Math.Min(a.x, b.x), System.Math.Min(c.x, d.x));
             float y0 = System.Math.Min(System.Math.Min(a.y, b.y), System.Math.Min(c.y, d.y));
             float x1 = System.Math.Max(System.Math.Max(a.x, b.x), System.Math.Max(c.x, d.x));
