@@ -98,6 +98,27 @@ public class ItemTests
         Assert.Equal(new Color(0, 0, 0), Host.Drawn.Find(d => d.text == "Hi").textColor);
     }
 
+    [Fact]
+    public void Text_FlashColourStandsOverTheHoverTintAndStopFlashingRestoresTheRestingColour()
+    {
+        UiItemInfo info = Skinned(UiItemInfo.Type.Text, "score", 100, 100);
+        info._Text = "Score";
+        info._TextRect = new Rect(0, 0, 200, 30);
+        UiItemInfo quiet = Skinned(UiItemInfo.Type.Text, "quiet", 100, 300);
+        quiet._Text = "Quiet";
+        quiet._TextRect = info._TextRect;
+        quiet._NotInteractive = true;
+        RecInterface ui = Ui(info, quiet);
+
+        ((UiText)ui.FindItem("score")).StartFlashing(1, -1, true);
+        ((UiText)ui.FindItem("quiet")).StartFlashing(1, -1, false);
+        Host.Frame(0, 0, false, ui);
+        Assert.Equal(new Color(1, 0, 0), Host.Drawn.Find(d => d.text == "Score").textColor);
+        ((UiText)ui.FindItem("quiet")).StopFlashing();
+        Host.Frame(0, 0, false, ui);
+        Assert.Equal(new Color(0, 0, 0), Host.Drawn.Find(d => d.text == "Quiet").textColor);
+    }
+
     static RecInterface EditUi()
     {
         UiItemInfo info = Skinned(UiItemInfo.Type.EditBox, "name", 100, 100);
@@ -265,6 +286,12 @@ public class ItemTests
         Host.Click(115, 115, ui);
         Assert.Equal(new Rect(110, 110, 20, 20), Host.Draw("c1").rect);
         Assert.Contains("clicked c1", ui.mEvents);
+        Assert.Equal(new Vector2(5, 15), c1.ScreenToBitMapPos(new Vector2(115, 115)));
+        Assert.Equal(new Vector2(5, 15), c2.ScreenToBitMapPos(new Vector2(145, 115)));
+        Assert.Equal(new Vector2(5, 15), parent.FindChildItem("c0").ScreenToBitMapPos(new Vector2(175, 115)));
+        parent.SetVisibility(false);
+        Host.Click(115, 115, ui);
+        Assert.Single(ui.mEvents, e => e == "clicked c1");
 
         Assert.True(parent.RemoveChildItem(c2));
         Assert.Equal(2, parent.GetNumChildren());
@@ -334,5 +361,6 @@ public class ItemTests
         Assert.Equal(30, cube.gameObject.layer);
         item.SetVisibility(true);
         Assert.Equal(9, cube.gameObject.layer);
+        Assert.Contains("3D UiItem missing 3D object resource.", Host.Log(() => ui.AddItem((Transform)null, 100, 100, 4)));
     }
 }

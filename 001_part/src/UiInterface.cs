@@ -1286,12 +1286,11 @@ public partial class UiInterface : MonoBehaviour
 	    else if (Input.GetMouseButton(0) && mMouseOverItem != null)
 	        ProcessMouseDown(mMouseOverItem);
 	       
-        // Tooltips are processed even when invisible, so a hover that ends because the interface
-        // is hidden still produces a hover exit.
         ProcessToolTip();
 
         // Enter and exit fire only when the hovered item changes, so they run once per hover and
-        // not every frame.
+        // not every frame. This runs even when invisible, so a hover that ends because the
+        // interface is hidden still produces a hover exit.
         if (mMouseOverItem != mMousePrevOverItem)
         {
             if (mMousePrevOverItem != null)

@@ -309,12 +309,14 @@ public partial class UiItem
     }
 
     /// <summary>
-    /// Unlike AddChildItem, this and InsertChildItemAt neither set the parent nor the interface on
-    /// the item, and they do not re-sort.
+    /// Like AddChildItem, this and InsertChildItemAt set the parent and the interface on the item;
+    /// unlike it, they do not re-sort.
     /// </summary>
     public UiItem AppendChildItem(UiItem item)
     {
         item.mPriority = FindNewPriority(mItems, mNumItems);
+        item.mInterface = mInterface;
+        item.mParentItem = this;
         mItems.Add(item);
         mNumItems++;
         return item;
@@ -332,6 +334,8 @@ public partial class UiItem
         else
         {
             item.mPriority = FindNewPriority(mItems, idx);
+            item.mInterface = mInterface;
+            item.mParentItem = this;
             mItems.Insert(idx, item);
             mNumItems++;
         }
@@ -416,7 +420,7 @@ public partial class UiItem
     {
         if (mParentItem != null)
         {
-            return mParentItem.RootToLocalPoint(pos) - mPosition;
+            return mParentItem.RootToLocalPoint(pos) - mParentItem.mPosition;
         }
         else
         {
@@ -719,9 +723,12 @@ public partial class UiItem
         }
 
         // Hit testing happens before the children update, so when they overlap a child sets the
-        // hover item last.
+        // hover item last. A hidden item's children are not updated, as they are not drawn.
         CheckMouseState();
-        UpdateChildren();
+        if (mVisible)
+        {
+            UpdateChildren();
+        }
     }
 
     /// <summary>

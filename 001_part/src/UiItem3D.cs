@@ -25,8 +25,6 @@ public class UiItem3D : UiItem
 	base( u3dinterface, px, py, priority)
 	{
 		mObject = obj;
-		UtUtilities.SetObjectCastShadow( obj, false );
-		UtUtilities.SetObjectReceiveShadow( obj, false );
 		mVisible = true;
 		
 		if ( mObject == null ) 
@@ -34,6 +32,8 @@ public class UiItem3D : UiItem
 			Debug.LogError( "3D UiItem missing 3D object resource." );
 			return;
 		}
+		UtUtilities.SetObjectCastShadow( obj, false );
+		UtUtilities.SetObjectReceiveShadow( obj, false );
 		mOldLayer = mObject.gameObject.layer;
 		mOn2D = true;		
 	}

@@ -65,6 +65,7 @@ public partial class UiText : UiButton
         if (mFlashLoopTimer > 0)
         {
             mButtonStyle.normal.textColor = mOldNormalColor;
+            mTextColor = mOldNormalColor;
             base.StopFlashing();
         }
     }
@@ -89,9 +90,9 @@ public partial class UiText : UiButton
     {
         base.Update();
 
-        // Hover tinting runs after base.Update, so it overrides the flash colour on every frame
-        // the label is interactive.
-        if (!(mNotInteractive || mInterface._NotInteractive))
+        // Hover tinting runs after base.Update, so it is skipped while flashing to let the flash
+        // colour stand.
+        if (!(mNotInteractive || mInterface._NotInteractive) && !IsFlashing())
         {
             if (mInterface.GetMouseOverItem() == this)
             {

@@ -25,8 +25,6 @@ public partial class UiInterface : MonoBehaviour
     public virtual void ProcessHoverExit(UiItem item)
     {
         item.SetState(UiItemState.NORMAL, false);
-        // mOldCursorName is read without a null check, so it must be set to a string before the
-        // first hover exit.
         if(mOldCursorName.Length > 0)
         {
             UiCursorManager.RestoreCursor(mOldCursorName);
@@ -162,7 +160,7 @@ public partial class UiInterface : MonoBehaviour
         {
             mToolTipTextTimer -= Time.deltaTime;
             // The text timer fires only after it drops below zero, and it is then pinned at 0, the
-            // value DrawToolTip checks. With a delay of 0 it never starts and no tooltip is drawn.
+            // value DrawToolTip checks. With a delay of 0 it never runs and the text is drawn at once.
             if(mToolTipTextTimer < 0.0f)
             {
                 // mMouseOverItem can be null here if the pointer left an item on the same frame
