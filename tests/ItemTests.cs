@@ -304,17 +304,22 @@ public class ItemTests
     {
         UiItemInfo item = Host.Info(UiItemInfo.Type.Item, "turned", 100, 100, Host.Tex("turned", 100, 40));
         item._RotateAngle = 90;
-        RecInterface ui = Ui(item, Host.Info(UiItemInfo.Type.Button, "button", 500, 100, Host.Tex("button", 100, 40)));
+        RecInterface ui = Host.Ui<RecInterface>(item, Host.Info(UiItemInfo.Type.Button, "button", 300, 100, Host.Tex("button", 100, 40)));
+        // The interface at (300, 200) of an 800 x 600 virtual screen shown on 1600 x 1200 pixels.
+        ui._Pos = new Vector2(300, 200);
+        Screen.width = 1600;
+        Screen.height = 1200;
+        Host.Start(ui);
         ui.FindItem("button").SetRotation(90, 0, 0);
 
-        Host.Click(180, 120, ui);
-        Host.Click(580, 120, ui);
+        Host.Click(960, 640, ui);
+        Host.Click(1360, 640, ui);
         Assert.Empty(ui.mEvents.FindAll(e => e.StartsWith("clicked")));
-        Host.Click(80, 150, ui);
-        Host.Click(480, 150, ui);
+        Host.Click(760, 700, ui);
+        Host.Click(1160, 700, ui);
 
-        Host.Near(new Rect(60, 100, 40, 100), Host.Draw("turned").rect);
-        Host.Near(new Rect(460, 100, 40, 100), Host.Draw("button").rect);
+        Host.Near(new Rect(720, 600, 80, 200), Host.Draw("turned").rect);
+        Host.Near(new Rect(1120, 600, 80, 200), Host.Draw("button").rect);
         Assert.Equal(new[] { "clicked turned", "clicked button" }, ui.mEvents.FindAll(e => e.StartsWith("clicked")));
     }
 

@@ -162,7 +162,7 @@ public class UiButton : UiItem
         if (mRoataAngle != 0)
         {
             UpdateRotationMtx();
-            GUI.matrix = GUI.matrix * mRotMatrix;
+            GUI.matrix = GUI.matrix * GetDrawRotationMtx();
         }
 
         GUI.skin = mSkin;

@@ -143,6 +143,16 @@ public partial class UiItem
 		
 	}
 	
+	/// <summary>
+	/// mRotMatrix for GUI.matrix, which applies after the groups' offsets: the pivot is moved by
+	/// the interface's origin in virtual coordinates, its parents' added up.
+	/// </summary>
+	public Matrix4x4 GetDrawRotationMtx()
+	{
+		Vector2 o = mInterface.GUIToScreenPoint(Vector2.zero, false);
+		return Matrix4x4.TRS(o, Quaternion.identity, Vector3.one) * mRotMatrix * Matrix4x4.TRS(Vector2.zero - o, Quaternion.identity, Vector3.one);
+	}
+	
 	// rendering callback
 	public virtual void OnGUI()
 	{
@@ -159,7 +169,7 @@ public partial class UiItem
 			{
 				matrixBackup = GUI.matrix;
 				UpdateRotationMtx();
-				GUI.matrix = GUI.matrix * mRotMatrix;
+				GUI.matrix = GUI.matrix * GetDrawRotationMtx();
 			}
 			
 			GUI.contentColor = mBlendColor;
