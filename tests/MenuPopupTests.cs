@@ -134,8 +134,10 @@ public class MenuPopupTests
         Assert.Null(Host.Draw("next"));
     }
 
+    // A parent at (40, 30) whose open item sits at its origin, and a popup at (300, 200).
     static RecPopup Popup(RecInterface ui)
     {
+        ui._Pos = new Vector2(40, 30);
         RecPopup popup = ui.gameObject.AddComponent<RecPopup>();
         popup._ParentInterfaceName = "RecInterface";
         popup._OpenBtnName = "open";
@@ -155,19 +157,54 @@ public class MenuPopupTests
         Host.Start(ui, popup);
         Assert.False(popup._Visible);
 
-        Host.Click(50, 20, ui, popup);
+        Host.Click(90, 50, ui, popup);
         Assert.True(popup._Visible);
         Assert.True(ui._Disabled);
         Assert.Equal(new Rect(300, 200, 100, 40), Host.Draw("ok").rect);
-        Host.Click(50, 120, ui, popup);
+        Host.Click(90, 150, ui, popup);
         Host.Click(350, 220, ui, popup);
         Assert.Equal(new[] { "clicked ok" }, popup.mEvents);
         Assert.DoesNotContain("clicked other", ui.mEvents);
 
         popup.Show(false);
-        Host.Click(50, 120, ui, popup);
+        Host.Click(90, 150, ui, popup);
         Assert.False(popup._Visible);
         Assert.Null(Host.Draw("ok"));
         Assert.Contains("clicked other", ui.mEvents);
+    }
+
+    [Fact]
+    public void Popup_StillOpensFromItsItemAfterTheRRefresh()
+    {
+        RecInterface ui = Host.Ui<RecInterface>(Host.Info(UiItemInfo.Type.Button, "open", 0, 0, Host.Tex("open")));
+        RecPopup popup = Popup(ui);
+        Host.Start(ui, popup);
+
+        Input.SetKeyUp("r");
+        Host.Frame(0, 0, false, ui, popup);
+        Host.Click(90, 50, ui, popup);
+        Assert.True(popup._Visible);
+    }
+
+    [Fact]
+    public void Popup_SlidesInEnabledAndSlidesOutGivingTheParentBack()
+    {
+        RecInterface ui = Host.Ui<RecInterface>(Host.Info(UiItemInfo.Type.Button, "open", 0, 0, Host.Tex("open")));
+        RecPopup popup = Popup(ui);
+        popup._SlideDuration = 0.3f;
+        popup._SlideOutPos = new Vector2(300, 600);
+        popup._SlideInPos = new Vector2(300, 200);
+        Host.Start(ui, popup);
+
+        Host.Click(90, 50, ui, popup);
+        Host.Wait(0.4f, 0, 0, ui, popup);
+        Assert.False(popup._Disabled);
+        Host.Click(350, 220, ui, popup);
+        Assert.Equal(new[] { "clicked ok" }, popup.mEvents);
+
+        popup.Show(false);
+        Host.Wait(0.4f, 0, 0, ui, popup);
+        Assert.False(popup._Visible);
+        Assert.False(ui._Disabled);
     }
 }

@@ -1262,16 +1262,17 @@ public partial class UiInterface : MonoBehaviour
 		   
 		    foreach (UiMenu m in mMenus)
 		    {
-		        // Disabled menus and popups skip their update but are still drawn in OnGUI.
+		        // Disabled menus skip their update but are still drawn in OnGUI.
 		        if (!m._Disabled)   
 	                m.MenuUpdate();
 		    }
 		    
-		    // Update all the child popups within this interface
+		    // Update all the child popups within this interface; a disabled popup is updated only
+		    // while it slides, so the slide advances and ends, its items staying disabled meanwhile.
 		   
 		    foreach (UiPopup m in mPopups)
 		    {
-		        if (!m._Disabled)   
+		        if (!m._Disabled || m.mSlideTimer > 0)   
 	                m.PopupUpdate();
 		    }
 		}

@@ -45,9 +45,31 @@ public class UiPopup : UiInterface
 		}
 	}
 
-	// called by the parent interface
+	// Popups are drawn outside the parent's group, so their points convert as a top-level
+	// interface's do; mParentInterface is kept for the disable and enable pairing.
+	public override Vector2 ScreenToGUIPoint(Vector2 screenpos)
+	{
+		return new Vector2(screenpos.x * _ScreenHorRes / Screen.width - mRect.x, screenpos.y * _ScreenVerRes / Screen.height - mRect.y);
+	}
+
+	public override Vector2 GUIToScreenPoint(Vector2 uipos, bool finalscale)
+	{
+		Vector2 vt = new Vector2(uipos.x + mRect.x, uipos.y + mRect.y);
+		if (finalscale)
+		{
+			vt.x = vt.x * Screen.width / _ScreenHorRes;
+			vt.y = vt.y * Screen.height / _ScreenVerRes;
+		}
+		return vt;
+	}
+
+	// called by the parent interface, after R has rebuilt the parent's items
 	public void PopupUpdate()
 	{
+		if (Input.GetKeyUp(KeyCode.R))
+		{
+			mOpenItem = mParentInterface.FindItem(_OpenBtnName);
+		}
 		base.Update();
 	}
 
