@@ -58,11 +58,10 @@ namespace UnityEngine
 
         public static bool Button(Rect position, string text, GUIStyle style)
         {
-            Record("Button", position, text, null, style);
+            Rect visible = Record("Button", position, text, null, style);
             Vector2 mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
             mouse = matrix.inverse.MultiplyPoint3x4(mouse);
-            Vector2 o = GroupOrigin();
-            return enabled && Input.GetMouseButtonUp(0) && Clip(new Rect(position.x + o.x, position.y + o.y, position.width, position.height)).Contains(mouse);
+            return enabled && Input.GetMouseButtonUp(0) && visible.Contains(mouse);
         }
 
         public static void Label(Rect position, string text) { Record("Label", position, text, null, null); }
@@ -103,7 +102,8 @@ namespace UnityEngine
             return new Rect(x0, y0, System.Math.Max(0, System.Math.Min(r.xMax, c.xMax) - x0), System.Math.Max(0, System.Math.Min(r.yMax, c.yMax) - y0));
         }
 
-        static void Record(string kind, Rect position, string text, Texture image, GUIStyle style)
+        // Returns the visible part, before GUI.matrix.
+        static Rect Record(string kind, Rect position, string text, Texture image, GUIStyle style)
         {
             if (style == null && skin != null && image == null)
             {
@@ -127,6 +127,7 @@ namespace UnityEngine
             draw.style = style;
             draw.textColor = style != null ? style.normal.textColor : Color.white;
             draws.Add(draw);
+            return v;
         }
     }
 
