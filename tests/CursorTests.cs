@@ -46,7 +46,7 @@ public class CursorTests
     }
 
     [Fact]
-    public void CursorManager_RestoresOnlyWhatNothingReplacedAndShowsTheSystemCursorForUnknownNames()
+    public void CursorManager_RestoresOnlyWhatNothingReplacedAndShowsTheSystemCursorForUnknownOrRemovedOnes()
     {
         UiCursorManager cursors = Manager();
         UiCursorManager.AddTextureCursor("hand", Host.Tex("hand", 16, 16), 0, 0, false);
@@ -56,6 +56,10 @@ public class CursorTests
         UiCursorManager.SetCursor("hand", true);
         UiCursorManager.RestoreCursor(saved);
         Assert.Equal("hand", UiCursorManager.GetCursorName());
+        UiCursorManager.RemoveTextureCursor(UiCursorManager.GetCursorItem());
+        Assert.Equal("", UiCursorManager.GetCursorName());
+        Assert.True(Screen.showCursor);
+        UiCursorManager.SetCursor("arrow", true);
 
         string log = Host.Log(() => UiCursorManager.SetCursor("missing", true));
         Assert.Contains("Cursor [missing] doesn't exist!", log);

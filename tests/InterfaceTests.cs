@@ -57,6 +57,8 @@ public class InterfaceTests
         Assert.IsType<UiAnim2D>(ui.FindItem("anim"));
         Assert.Contains("Error: UiItem [unknown] type 99 creation failed.", log);
         Assert.DoesNotContain("[end]", log);
+        ui.Initialize(new GameObject("Other Camera").AddComponent<Camera>());
+        Assert.Equal(8, ui.GetNumItems());
     }
 
     [Fact]

@@ -206,6 +206,13 @@ public class ItemTests
 
         Assert.Equal(new[] { "f1", "f0", "f3", "f3" },
             new[] { Shown(ui, 0.2f), Shown(ui, 0.4f), Shown(ui, 0.3f), Shown(ui, 0.2f) });
+
+        // A zero length can't loop: it rests on the last frame at once.
+        UiAnimInfo still = new UiAnimInfo();
+        still._Bitmaps = new Texture[] { Host.Tex("s0"), Host.Tex("s1") };
+        ui.AddAnim2D(new UiAnimInfo[] { still }, 100, 100, 0).Play(0, 2, 1);
+        Assert.True(System.Threading.Tasks.Task.Run(() => Host.Frame(0, 0, false, ui)).Wait(5000));
+        Assert.NotNull(Host.Draw("s1"));
     }
 
     [Fact]

@@ -81,6 +81,9 @@ public class MenuPopupTests
         Assert.Contains("clicked i2", ui.mEvents);
         Assert.Equal(new Rect(64, 100, 64, 64), Host.Draw("selected").rect);
 
+        menu.AddItem(new GameObject("cube").transform, 0, 0, 0);
+        Assert.True(menu._Visible);
+
         ui.SetDisabled(true);
         ui.SetInteractive(false);
         Assert.True(menu._Disabled);

@@ -67,8 +67,8 @@ public class UiAnim2D : UiButton
 			mTimer += Time.deltaTime * mSpeed;
 			if ( mTimer >= mAnimInfo[mPlayingIdx]._Length ) 	
 			{
-				// Out of loops: rest on the last frame and stop playing.
-				if ( mLoopTime == 0 )
+				// Out of loops, or a zero length that can't loop: rest on the last frame and stop playing.
+				if ( mLoopTime == 0 || mAnimInfo[mPlayingIdx]._Length == 0 )
 				{
 					mTexture = mAnimInfo[mPlayingIdx]._Bitmaps[mAnimInfo[mPlayingIdx]._Bitmaps.Length-1];
 					mPlayingIdx = -1;

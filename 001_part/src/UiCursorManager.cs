@@ -63,6 +63,13 @@ public class UiCursorManager : UiInterface
 		if (mCursorManager==null)
 			return;
 
+		// Removing the current cursor leaves none, so the system pointer is shown when requested.
+		if (mCursorManager.mCurCursor==cItem)
+		{
+			mCursorManager.mCurCursor = null;
+			if (mCursorManager.mShowHideSystemCursor)
+				Screen.showCursor = true;
+		}
 		mCursorManager.RemoveItem(cItem);
 	} // RemoveTextureCursor()
 

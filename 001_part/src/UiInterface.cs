@@ -26,10 +26,8 @@ using System.Collections.Generic;
  * UiText, _SlideInPos, _SlideDuration, _ClickSound, _ToolTipTextDelay, _ToolTipSndDelay.
  *
  * When a button, toggle button, or checkbutton is clicked on, the UIInterface class
- * <B>_ClickSound</B> is played. (Restriction: Unity 3D GUI drawing system uses two cameras
- * at the same time (GUI-Layer, and the primary camera). The camera is found by 
- * Camera.current. In case the cameras differ, your can supply an AudioClip in
- * UiItem._ClickSound).
+ * <B>_ClickSound</B> is played at the interface's camera, unless the item supplies its own
+ * AudioClip in UiItem._ClickSound.
  *
  * To play a sound (AudioSource) on mouse-over action, you can utilize UIInterface.<B>_ToolTipSndDelay</B>.
  *
@@ -240,6 +238,10 @@ public partial class UiInterface : MonoBehaviour
  
 	public virtual void Initialize(Camera cam)
 	{	
+		// Called again, as to choose another camera, it rebuilds the items from _ItemInfo rather
+		// than adding them twice.
+		mItems.Clear();
+		mNumItems = 0;
 		Initialize(cam, this._Background, this._Priority);
      
         // A _Width of 0 or less keeps the size taken from the background or the virtual
@@ -282,7 +284,7 @@ public partial class UiInterface : MonoBehaviour
 		else
 		{
 		    mItems.Capacity = 5; 
-    		mMenus.Capacity = 3;    			
+    		mMenus.Capacity = Mathf.Max(3, mMenus.Count);    			
     		mSelectedMenu = null;
 		}
 		

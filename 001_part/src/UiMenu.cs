@@ -34,6 +34,7 @@ public class UiMenu : UiInterface
 		if (mi == null)
 		{
 			Debug.LogError("Menu parent "+_ParentInterfaceName+" not found");
+			return;
 		}
 		Initialize(mi);
 		mHasGameObject=true;
@@ -126,7 +127,7 @@ public class UiMenu : UiInterface
 	public override UiItem3D AddItem(Transform obj, int px, int py, int priority)
 	{
 		UiItem3D ret = base.AddItem(obj, px, py, priority);
-		SetVisibility(false);
+		ret.SetVisibility(false);
 		UtUtilities.SetObjectSelfLite(obj, true);
 		return ret;
 	}

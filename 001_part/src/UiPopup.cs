@@ -21,6 +21,7 @@ public class UiPopup : UiInterface
 		if (pi == null)
 		{
 			Debug.LogError("Popup parent "+_ParentInterfaceName+" not found");
+			return;
 		}
 		Initialize(pi);
 		mHasGameObject = true;

@@ -134,7 +134,7 @@ public partial class UiText : UiButton
         }
         else
         {
-            GUI.Button(mRect, mText);
+            GUI.Button(mRect, mText, mButtonStyle);
         }
 
         mButtonStyle.normal.textColor = mOldNormalColor;

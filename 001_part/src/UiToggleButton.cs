@@ -29,10 +29,9 @@ public class UiToggleButton: UiButton
             mUpTexture = style.normal.background;
             mDnTexture = style.active.background;
             mHLUpTexture = style.hover.background;
-            // Reads the same Toggle style again, so the highlighted down texture equals the
-            // highlighted up one.
+            // Highlighted, a down button keeps its down texture.
             GUIStyle style2 = mSkin.GetStyle("Toggle");
-            mHLDnTexture = style2.hover.background;
+            mHLDnTexture = style2.active.background;
         }
         UpdateRect();
     }

@@ -76,7 +76,7 @@ public class mpPath
 			Debug.Log("File found"); 
 		}
 		
-		System.IO.BinaryReader r = new System.IO.BinaryReader( System.IO.File.Open(filename,System.IO.FileMode.Open));
+		using System.IO.BinaryReader r = new System.IO.BinaryReader( System.IO.File.Open(filename,System.IO.FileMode.Open));
 		
 		mMinX =r.ReadSingle(); 
 		mMinZ =r.ReadSingle(); 
@@ -278,10 +278,10 @@ public class mpPath
 						mH=mHEstimate*2*h_diagonal +  mHEstimate*(h_diagonnal-2*h_diagonal); 
 						break; 
 					case HeuristicFormula.Euclidean:
-						mH=(int)(mHEstimate*Mathf.Sqrt(Mathf.Pow((mNewLocationZ-mEndLocationX),2) +Mathf.Pow((mNewLocationZ-mEndLocationZ),2)));
+						mH=(int)(mHEstimate*Mathf.Sqrt(Mathf.Pow((mNewLocationX-mEndLocationX),2) +Mathf.Pow((mNewLocationZ-mEndLocationZ),2)));
 						break; 
 					case HeuristicFormula.EuclideanNoSQR:
-						mH=(int)(mHEstimate*(Mathf.Pow((mNewLocationZ-mEndLocationX),2) +Mathf.Pow((mNewLocationZ-mEndLocationZ),2)));
+						mH=(int)(mHEstimate*(Mathf.Pow((mNewLocationX-mEndLocationX),2) +Mathf.Pow((mNewLocationZ-mEndLocationZ),2)));
 						break; 
 					case HeuristicFormula.Custom1:
 						
@@ -303,8 +303,8 @@ public class mpPath
 					//a tie breaker. 
                     int dx1=mLocationX-mEndLocationX; 
                     int dz1=mLocationZ-mEndLocationZ;
-                    int dx2=(int)(start.x-mEndLocationX); 
-                    int dz2=(int)(start.y-mEndLocationZ); 
+                    int dx2=mMx-mEndLocationX; 
+                    int dz2=mMz-mEndLocationZ; 
                     int cross=Mathf.Abs(dx1*dz2-dx2*dz1);  
                     // Truncated to int, so this changes mH only when cross reaches 1000.
                     mH= (int) (mH + cross*0.001);

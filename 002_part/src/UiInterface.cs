@@ -83,12 +83,12 @@ public partial class UiInterface : MonoBehaviour
         // play sound if available
         if(item.mClickSound != null)
         {
-            // Camera.current is used for click sounds, while tooltip sounds use mCamera. A
-            // per-item sound takes precedence over _ClickSound.
-            AudioSource.PlayClipAtPoint(item.mClickSound, Camera.current.transform.position);
+            // Click sounds play at mCamera, as tooltip sounds do. A per-item sound takes precedence
+            // over _ClickSound.
+            AudioSource.PlayClipAtPoint(item.mClickSound, mCamera.transform.position);
         }
         else if (_ClickSound)
-            AudioSource.PlayClipAtPoint(_ClickSound, Camera.current.transform.position);
+            AudioSource.PlayClipAtPoint(_ClickSound, mCamera.transform.position);
 
 
         // check if popup button

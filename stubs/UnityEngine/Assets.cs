@@ -161,7 +161,6 @@ namespace UnityEngine
 
         // The first camera made unless the host sets another (stand-in only setter).
         public static Camera main { get { return mMain; } set { mMain = value; } }
-        public static Camera current { get { return mMain; } }
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
