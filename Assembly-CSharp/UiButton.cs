@@ -159,7 +159,7 @@ public class UiButton : UiItem
         // A rotated button turns about its pivot as UiItem.OnGUI does, so it draws where it is
         // hit-tested.
         Matrix4x4 matrixBackup = GUI.matrix;
-        if (mRoataAngle != 0)
+        if (mRotateAngle != 0)
         {
             UpdateRotationMtx();
             GUI.matrix = GUI.matrix * GetDrawRotationMtx();

@@ -1499,7 +1499,7 @@ public partial class UiInterface : MonoBehaviour
             {
                 GUI.skin = mMouseOverItem.mToolTipSkin;
                 Rect rc = new Rect(mMouseOverItem.mToolTipPos.x, mMouseOverItem.mToolTipPos.y, 
-                    mMouseOverItem.mToolTipWdith, mMouseOverItem.mToolTipHeight);
+                    mMouseOverItem.mToolTipWidth, mMouseOverItem.mToolTipHeight);
                 GUI.Label(rc, mMouseOverItem.mToolTip);
             }    
         }    

@@ -7,7 +7,7 @@ public partial class UiItem
 	protected UiItemState mState;
 
 	protected Vector2 mPivotPt;
-	protected float mRoataAngle;
+	protected float mRotateAngle;
 	protected Matrix4x4 mRotMatrix;
 
     protected Texture2D mClickMask;
@@ -117,7 +117,7 @@ public partial class UiItem
 	
 	public virtual void SetRotation(float rAngle, float pivotX, float pivotY)
 	{
-		mRoataAngle = rAngle;
+		mRotateAngle = rAngle;
 		mPivotPt.x = pivotX;
 		mPivotPt.y = pivotY;
 	}
@@ -133,7 +133,7 @@ public partial class UiItem
 		Matrix4x4 S, DT;
 		
 		Vector3 v3R = new Vector3(globalPos.x, globalPos.y, 0);
-		S = Matrix4x4.TRS(v3R, Quaternion.Euler(0, 0, mRoataAngle), Vector3.one);
+		S = Matrix4x4.TRS(v3R, Quaternion.Euler(0, 0, mRotateAngle), Vector3.one);
 		
 		Vector3 v3DT = new Vector3(-globalPos.x, -globalPos.y, 0);
 		DT = Matrix4x4.TRS(v3DT, Quaternion.identity, Vector3.one);
@@ -165,7 +165,7 @@ public partial class UiItem
 			// The matrix is restored only after the children are drawn, so children rotate with
 			// their parent.
 			Matrix4x4 matrixBackup = Matrix4x4.identity;
-			if (mRoataAngle != 0)
+			if (mRotateAngle != 0)
 			{
 				matrixBackup = GUI.matrix;
 				UpdateRotationMtx();
@@ -217,7 +217,7 @@ public partial class UiItem
 						
 			RenderChildren();
 			
-			if (mRoataAngle != 0)
+			if (mRotateAngle != 0)
 			{
 				GUI.matrix = matrixBackup;
 			}
@@ -245,13 +245,13 @@ public partial class UiItem
 		// The inverse of the parent's rotation is undone first, using the matrix the parent built
 		// most recently, and then this item's own rotation, so that the mouse is tested in
 		// unrotated space.
-		if (mParentItem != null && mParentItem.mRoataAngle != 0)
+		if (mParentItem != null && mParentItem.mRotateAngle != 0)
 		{
 			Matrix4x4 parentMtx = mParentItem.mRotMatrix.inverse;
 			adjustedCrd = parentMtx.MultiplyPoint3x4(adjustedCrd);
 		}
 		
-		if (mRoataAngle != 0)
+		if (mRotateAngle != 0)
 		{
 			// need to invert the local matrix, to map mouse point to local sprit space
 			UpdateRotationMtx();

@@ -31,7 +31,7 @@ public partial class UiItem
     private Vector2 mTipOff;
     public string mToolTip;
     public AudioClip mTipSound;
-    public float mToolTipWdith;
+    public float mToolTipWidth;
     public float mToolTipHeight;
 
     public AudioClip mClickSound;
@@ -407,7 +407,7 @@ public partial class UiItem
         if (mToolTipSkin)
         {
             GUIStyle ttStyle = mToolTipSkin.GetStyle("Label");
-            mToolTipWdith = ttStyle.fixedWidth;
+            mToolTipWidth = ttStyle.fixedWidth;
             mToolTipHeight = ttStyle.fixedHeight;
         }
     }
@@ -769,9 +769,9 @@ public partial class UiItem
         }
         // Keeps the tooltip on screen horizontally: never left of 0 and never past the screen
         // width minus the tooltip width.
-        if (mToolTipPos.x > mInterface._ScreenHorRes - mToolTipWdith)
+        if (mToolTipPos.x > mInterface._ScreenHorRes - mToolTipWidth)
         {
-            mToolTipPos.x = mInterface._ScreenHorRes - mToolTipWdith;
+            mToolTipPos.x = mInterface._ScreenHorRes - mToolTipWidth;
         }
     }
 

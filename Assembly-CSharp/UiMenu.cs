@@ -254,43 +254,43 @@ public class UiMenu : UiInterface
     }
     void ScrollLR(float dir)
     {
-        int numRow = mItems.Count / _NumRowOrCol;
+        int numCol = mItems.Count / _NumRowOrCol;
         if (mItems.Count % _NumRowOrCol > 0)
-            numRow++;
+            numCol++;
 
-        float h = numRow * _ItemRect.width;
-        if (mRect.width >= h)
+        float w = numCol * _ItemRect.width;
+        if (mRect.width >= w)
             return; //nothing to scroll
 
         if (_PageFlip)
         {
-            int pageItemRow = (int)(mRect.width / _ItemRect.width);
-            if (mRect.width > _ItemRect.width * pageItemRow)
-                pageItemRow++;
-            float y = mScrollPos.x - dir * (pageItemRow) * (_ItemRect.width);
+            int pageItemCol = (int)(mRect.width / _ItemRect.width);
+            if (mRect.width > _ItemRect.width * pageItemCol)
+                pageItemCol++;
+            float x = mScrollPos.x - dir * (pageItemCol) * (_ItemRect.width);
             if (dir < 0)
             {//scroll down
-                if (y < h)
-                    mScrollPos.x = y;
+                if (x < w)
+                    mScrollPos.x = x;
             }
             else
             { //scroll up
-                if (y >= 0)
-                    mScrollPos.x = y;
+                if (x >= 0)
+                    mScrollPos.x = x;
             }
         }
         else
         {
-            float y = mScrollPos.x - dir * _ItemRect.width;
+            float x = mScrollPos.x - dir * _ItemRect.width;
             if (dir < 0)
             {//scroll down
-                if (h - y >= mRect.width)
-                    mScrollPos.x = y;
+                if (w - x >= mRect.width)
+                    mScrollPos.x = x;
             }
             else
             { //scroll up
-                if (y >= 0)
-                    mScrollPos.x = y;
+                if (x >= 0)
+                    mScrollPos.x = x;
             }
         }
         Debug.Log("Scrolled LR" + mScrollPos.ToString());
@@ -360,7 +360,7 @@ public class UiMenu : UiInterface
 		mClickedItem=null;
         mMouseOverItem = null;
         Rect rr = new Rect(0,0,0,0);
-		int priority= -1;
+		int idx= -1;
         float ox, oy;
         Vector2 pos;
         int curIdx = -1;
@@ -369,11 +369,11 @@ public class UiMenu : UiInterface
         bool isFirst=false;
 		foreach (UiItem item in mItems)
 		{
-			priority++;
-			rr = GetItemRect(priority);
+			idx++;
+			rr = GetItemRect(idx);
             if (RectCollides(mRect.width, mRect.height, rr))
 			{
-				mItems[priority].SetVisibility(true);
+				mItems[idx].SetVisibility(true);
                 pos = item.GetPosition(false);
                 ox = pos.x;
                 oy = pos.y;
@@ -387,7 +387,7 @@ public class UiMenu : UiInterface
                     UiItem citem = item;
                     mSelectedItem = citem;
                     mClickedItem = citem;
-                    curIdx = priority;
+                    curIdx = idx;
                 }
                 isFirst = true;
             }
@@ -466,11 +466,11 @@ public class UiMenu : UiInterface
         Rect rr = new Rect(0, 0, 0, 0);
         Rect rr2 = new Rect(0, 0, 0, 0);
         GUI.BeginGroup(mRect);
-        int priority = -1;
+        int idx = -1;
         foreach (UiItem item in mItems)
         {
-            priority++;
-            rr = GetItemRect(priority);
+            idx++;
+            rr = GetItemRect(idx);
             if (RectCollides(mRect.width, mRect.height, rr))
             {
                 pos = item.GetPosition(false);

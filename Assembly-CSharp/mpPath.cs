@@ -274,8 +274,8 @@ public class mpPath
 						break; 
 					case HeuristicFormula.DiagonalShortCut:
 						int h_diagonal = Mathf.Min(Mathf.Abs(mNewLocationX-mEndLocationX), Mathf.Abs(mNewLocationZ-mEndLocationZ)); 
-						int h_diagonnal= Mathf.Abs(mNewLocationX-mEndLocationX)+ Mathf.Abs(mNewLocationZ-mEndLocationZ);
-						mH=mHEstimate*2*h_diagonal +  mHEstimate*(h_diagonnal-2*h_diagonal); 
+						int h_straight= Mathf.Abs(mNewLocationX-mEndLocationX)+ Mathf.Abs(mNewLocationZ-mEndLocationZ);
+						mH=mHEstimate*2*h_diagonal +  mHEstimate*(h_straight-2*h_diagonal); 
 						break; 
 					case HeuristicFormula.Euclidean:
 						mH=(int)(mHEstimate*Mathf.Sqrt(Mathf.Pow((mNewLocationX-mEndLocationX),2) +Mathf.Pow((mNewLocationZ-mEndLocationZ),2)));
@@ -398,8 +398,8 @@ public class mpPath
 			while (bContinue && index < pathNodes.Count)
 			{
 				// Must run first: it fills mNode1/mNode2, which RemoveUnneededNodes reads.
-				float iterators  = GetDistanceBetweenNodes(pathNodes[i],pathNodes[index]);
-				bContinue = RemoveUnneededNodes((int) (iterators / mCrawlDistance));	
+				float distance  = GetDistanceBetweenNodes(pathNodes[i],pathNodes[index]);
+				bContinue = RemoveUnneededNodes((int) (distance / mCrawlDistance));	
 				if (bContinue)
 				{
 					pathNodes.RemoveAt(index-1);	
@@ -410,10 +410,10 @@ public class mpPath
 	}
 	
 	/// <summary>
-	/// Steps from mNode1 toward mNode2 in quarter cells, along x or along z if steep, for interator
-	/// steps. It fails on a 0 cell and succeeds on reaching mNode2's cell; 0 steps succeeds.
+	/// Steps from mNode1 toward mNode2 in quarter cells, along x or along z if steep, for the given
+	/// number of steps. It fails on a 0 cell and succeeds on reaching mNode2's cell; 0 steps succeeds.
 	/// </summary>
-	private static bool RemoveUnneededNodes(int interator)
+	private static bool RemoveUnneededNodes(int steps)
 	{
 		bool b_vertical = false; 
 		float slope; 	
@@ -452,7 +452,7 @@ public class mpPath
 			d = -mCrawlDistance; 	
 		}
 				
-		for(int ii = 0; ii < interator; ii++) 
+		for(int ii = 0; ii < steps; ii++) 
 		{
 			if (!b_vertical)
 			{
@@ -467,12 +467,12 @@ public class mpPath
 	
 			int ix = (int) ((x-mMinX) *mInvGridSize);
 			int iz = (int) ((z-mMinZ) *mInvGridSize);
-			int start_ix = (int) ((mNode2.x-mMinX) *mInvGridSize);
-			int start_iz = (int) ((mNode2.y-mMinZ) *mInvGridSize);
+			int end_ix = (int) ((mNode2.x-mMinX) *mInvGridSize);
+			int end_iz = (int) ((mNode2.y-mMinZ) *mInvGridSize);
 			
-			if (ix == start_ix)	
+			if (ix == end_ix)	
 			{
-				if (iz == start_iz)
+				if (iz == end_iz)
 				{
 					break; 	
 				}
