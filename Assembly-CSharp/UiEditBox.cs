@@ -49,9 +49,8 @@ public class UiEditBox : UiText
 	public override void SetText( string txt )
 	{
 		// Setting text from code also resets the baseline, so it never fires OnChanged by itself.
-		string iOldText = txt;
-		mText = iOldText;
-		mOldText = iOldText;
+		mText = txt;
+		mOldText = txt;
 	}	
 
 	public override void Update() 

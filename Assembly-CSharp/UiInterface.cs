@@ -354,14 +354,12 @@ public partial class UiInterface : MonoBehaviour
  
 	public void SetPosition(float px, float py)
 	{
-        float t = px;
-        mRect.x = t;
+        mRect.x = px;
         // The background always moves with the interface, even when it is not stretched.
-        mBkRect.x = t;
+        mBkRect.x = px;
             
-        t = py;
-        mRect.y = t;
-        mBkRect.y = t;
+        mRect.y = py;
+        mBkRect.y = py;
 	}
  
 /**
@@ -721,7 +719,7 @@ public partial class UiInterface : MonoBehaviour
  
     public UiButton AddButton(Texture itexture, int px, int py, int priority)
     {
-        return (UiButton)AddItem(new UiButton(this, itexture, (float)px, (float)py, priority)); 
+        return (UiButton)AddItem(new UiButton(this, itexture, px, py, priority)); 
     }
 
 /**
@@ -737,7 +735,7 @@ public partial class UiInterface : MonoBehaviour
 
     public UiItem AddButton(GUISkin iskin, int px, int py, int priority)
     {
-        return AddItem(new UiButton(this, iskin, (float)px, (float)py, priority)); 
+        return AddItem(new UiButton(this, iskin, px, py, priority)); 
     }  
 
 /**
@@ -753,7 +751,7 @@ public partial class UiInterface : MonoBehaviour
 
     public UiToggleButton AddToggleButton(GUISkin iskin, int px, int py, int priority)
     {
-        return (UiToggleButton)AddItem(new UiToggleButton(this, iskin, (float)px, (float)py, priority) );
+        return (UiToggleButton)AddItem(new UiToggleButton(this, iskin, px, py, priority) );
     }    
   
 /**
@@ -769,7 +767,7 @@ public partial class UiInterface : MonoBehaviour
  
     public UiItem AddItem(Texture itexture, int px, int py, int priority)
     {
-        return AddItem(new UiItem(this, itexture, (float)px, (float)py, priority));        
+        return AddItem(new UiItem(this, itexture, px, py, priority));        
     }
    
 /**
@@ -799,7 +797,7 @@ public partial class UiInterface : MonoBehaviour
   
     public virtual UiItem3D AddItem(Transform obj, int px, int py, int priority)
     {
-        return (UiItem3D)AddItem(new UiItem3D(this, obj, (float)px, (float)py, priority));        
+        return (UiItem3D)AddItem(new UiItem3D(this, obj, px, py, priority));        
     }
 
 /**
@@ -817,7 +815,7 @@ public partial class UiInterface : MonoBehaviour
  
     public UiText AddText(GUISkin iskin, string text, int px, int py, Rect irect, int priority)
     {
-        return (UiText)AddItem(new UiText(this, iskin, text, (float)px, (float)py, irect, priority));
+        return (UiText)AddItem(new UiText(this, iskin, text, px, py, irect, priority));
     }
     
 /**
@@ -835,7 +833,7 @@ public partial class UiInterface : MonoBehaviour
  
     public UiEditBox AddEditBox(GUISkin iskin, string text, int px, int py, Rect irect, int priority)
     {
-        return (UiEditBox)AddItem(new UiEditBox(this, iskin, text, (float)px, (float)py, irect, priority));
+        return (UiEditBox)AddItem(new UiEditBox(this, iskin, text, px, py, irect, priority));
     } 
     
 /**
@@ -884,15 +882,12 @@ public partial class UiInterface : MonoBehaviour
 	
     public UiItem3D AddItem3D(Transform template, int px, int py, float sx, float sy, string iname, int priority)
     {        	
-		UiItem item = null;
-		Transform ob = null;
-	    
         // Instantiate copies the prefab; the clone is what gets added, renamed and scaled.
-        ob = (Transform)Transform.Instantiate(template);
+        Transform ob = (Transform)Transform.Instantiate(template);
         ob.name = iname;
-        item = this.AddItem(ob, px, py, priority);
+        UiItem3D item = AddItem(ob, px, py, priority);
         item.SetScale(sx, sy);
-	    return (UiItem3D)item;
+	    return item;
     }
 
 /**
@@ -1052,8 +1047,7 @@ public partial class UiInterface : MonoBehaviour
  
     public virtual Vector2 Get2DOffset()
     {
-        Vector2 oft = new Vector2(mRect.x, mRect.y);
-        return oft;
+        return new Vector2(mRect.x, mRect.y);
     }
 
 /**
@@ -1336,7 +1330,7 @@ public partial class UiInterface : MonoBehaviour
 		    // GUI.matrix scales the virtual resolution up to the real backbuffer, so every rect
 		    // below is in _ScreenHorRes x _ScreenVerRes units; e.g. 800x600 on a 1600x1200 screen
 		    // gives a scale of (2, 2).
-		    Vector3 sc = new Vector3((float)Screen.width / _ScreenHorRes, (float)Screen.height / _ScreenVerRes, 1.0f);
+		    Vector3 sc = new Vector3(Screen.width / _ScreenHorRes, Screen.height / _ScreenVerRes, 1.0f);
 		    GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, sc);
 		    
 		    GUI.depth = this._Priority;

@@ -95,10 +95,9 @@ public class UiItem3D : UiItem
 			
 			if ( mFaceCamera ) 
 			{
-				Vector3 vr = new Vector3(0, 0, 0);
 				// Pointing forward opposite the camera's forward keeps the object facing the
 				// viewer regardless of where it sits on screen.
-				vr = mInterface.GetCamera().transform.forward * -1;
+				Vector3 vr = mInterface.GetCamera().transform.forward * -1;
 				mObject.forward = vr;
 			}
 		}
@@ -124,7 +123,7 @@ public class UiItem3D : UiItem
 			{
 				UpdateToolTipPos();
 				mInterface.SetMouseOverItem( this );
-				if ( Input.GetMouseButtonUp 	          (    0 ) ) 
+				if ( Input.GetMouseButtonUp(0) ) 
 				{
 					mInterface.SetClickedItem( this );
 				}

@@ -158,13 +158,12 @@ public class UiMenu : UiInterface
     //if the given item in this rect
     private bool RectCollides(float w, float h, Rect r2)
     {
-        bool r =(
+        return (
             (
             ((0 <= r2.x + r2.width - 1) && (w - 1 >= r2.x))
             && ((0 <= r2.y + r2.height - 1) && (h - 1 >= r2.y))
             )
             );
-        return r;
     }
 
     public int GetTopItemIdx()
@@ -333,8 +332,7 @@ public class UiMenu : UiInterface
         }
         x = colIdx * _ItemRect.width - mScrollPos.x;
         y = rowIdx * _ItemRect.height - mScrollPos.y;
-        Rect rr = new Rect(x, y, _ItemRect.width, _ItemRect.height);
-        return rr;
+        return new Rect(x, y, _ItemRect.width, _ItemRect.height);
     }
 
     public Rect GetMenuItemRect(int idx)
@@ -384,9 +382,8 @@ public class UiMenu : UiInterface
                 item.SetPosition(ox, oy);
                 if (mClickedItem == item)
                 {
-                    UiItem citem = item;
-                    mSelectedItem = citem;
-                    mClickedItem = citem;
+                    mSelectedItem = item;
+                    mClickedItem = item;
                     curIdx = idx;
                 }
                 isFirst = true;

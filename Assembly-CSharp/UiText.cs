@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class UiText : UiButton
+public class UiText : UiButton
 {
     protected string mText;
     Color mTextColor;

@@ -30,8 +30,7 @@ public class UiToggleButton: UiButton
             mDnTexture = style.active.background;
             mHLUpTexture = style.hover.background;
             // Highlighted, a down button keeps its down texture.
-            GUIStyle style2 = mSkin.GetStyle("Toggle");
-            mHLDnTexture = style2.active.background;
+            mHLDnTexture = style.active.background;
         }
         UpdateRect();
     }

@@ -43,8 +43,7 @@ public class UtUtilities {
 	/// </summary>
 	public static Vector3 MoveAlongVector( Vector3 vs, Vector3 ve, float dist )
 	{
-		Vector3 v = new Vector3( 0,0,0 );
-		v = ve - vs;
+		Vector3 v = ve - vs;
 
 		// see if we have passed target
 		if (dist > (v.magnitude - 0.001f) || v.magnitude < .001f)
@@ -87,7 +86,4 @@ public class UtUtilities {
 	}
 
 
-}
-
-internal class UtEmptyHelper {
 }

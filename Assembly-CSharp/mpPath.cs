@@ -88,7 +88,7 @@ public class mpPath
 
 		mGrid=new byte[mGridX,mGridZ];
 		
-		byte [] temp=new byte[mGridX]; 
+		byte [] temp; 
 		
 		mInvGridSize = 1.0f/ mGridSize; 
 		mHalfGridSize = mGridSize/2.0f; 
@@ -121,9 +121,7 @@ public class mpPath
 
 	public static Vector3[] FindPath(Vector3 start, Vector3 end)
 	{
-		List<PathFinderNode> path = null; 
-	
-		path =GetPath(start,end);				
+		List<PathFinderNode> path =GetPath(start,end);				
 		if (path == null)
 			return null;
 		// GetPath lists the cells end first; the points run from start to end.
