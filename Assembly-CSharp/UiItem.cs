@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Base element of the interface tree: holds a texture, a rect in GUI space, optional timed
+/// scale, move and colour tweens, and an ordered list of child items drawn and updated relative
+/// to this item's position.
+/// </summary>
 public partial class UiItem
 {
-    /// <summary>
-    /// Base element of the interface tree: holds a texture, a rect in GUI space, optional timed
-    /// scale, move and colour tweens, and an ordered list of child items drawn and updated relative
-    /// to this item's position.
-    /// </summary>
     protected UiInterface mInterface;
 
     public int mPriority;
