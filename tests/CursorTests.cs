@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 12 and 13: the shared cursor manager and an interface's own cursor.
+// The shared cursor manager and an interface's own cursor.
 public class CursorTests
 {
     static UiCursorManager Manager()

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 25 to 29 and 31: avatar, sound channels, path finding and utilities.
+// Avatar, sound channels, path finding and utilities.
 public class GameTests
 {
     public class Listener : MonoBehaviour

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 9: an interface built, drawn, clicked, hovered and moved as a game runs it.
+// An interface built, drawn, clicked, hovered and moved as a game runs it.
 public class InterfaceTests
 {
     // Records the states the interface gives the item.

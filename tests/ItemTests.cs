@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 to 24: what each kind of item does inside a running interface.
+// What each kind of item does inside a running interface.
 public class ItemTests
 {
     static RecInterface Ui(params UiItemInfo[] items)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 and 11: menus and popups on the parent interface's GameObject.
+// Menus and popups on the parent interface's GameObject.
 public class MenuPopupTests
 {
     class RecPopup : UiPopup
